@@ -14,6 +14,7 @@ public class CrashObj : MonoBehaviour
     public bool sides;
     public bool noRender;
     public bool wallObj;
+    public static int powerUpEffect;
     private bool once;
     private GameObject texto;
 
@@ -47,6 +48,7 @@ public class CrashObj : MonoBehaviour
             // reset.
             PlayerPrefs.SetInt("score", pointsCounter.score);
             ControllerNew.crashed = true;
+            avance.crashed = true;
             this.texto = (GameObject)UnityEngine.Object.Instantiate(this.info, new Vector3(0, 0, 0), this.transform.rotation);
             UnityEngine.Object.Destroy(this.texto, 1.5f);
             yield return new WaitForSeconds(0.1f);
