@@ -93,11 +93,11 @@ public static class Host
         switch (w[0])
         {
             case "wait": Run(num(1)); break;
-            case "tap": Tap(w[1]); break;
+            case "tap": Tap(line.Substring(4).Trim()); break;
             case "key": Key(w[1]); break;
             case "tilt": Input.acceleration = new Vector3(num(1), num(2), num(3)); break;
             case "axis": Input.axes[w[1]] = num(2); break;
-            case "show": output.WriteLine($"{Time.time:F2} {Show(w[1])}"); break;
+            case "show": output.WriteLine($"{Time.time:F2} {Show(line.Substring(5).Trim())}"); break;
             default: throw new ArgumentException("unknown command " + w[0]);
         }
     }

@@ -38,7 +38,9 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Physics.Reset();
-            Application.quitRequested = false;
+            Application.quitRequested = Application.isEditor = false;
+            AudioListener.volume = 1;
+            RenderSettings.ambientLight = Color.white;
             loading = true;
         }
 

@@ -23,10 +23,12 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return values.TryGetValue(key, out int v) ? v : 0; }
 
+        /// <summary>Written to the file at once; a changed value is reported.</summary>
         public static void SetInt(string key, int value)
         {
+            if (!values.TryGetValue(key, out int old) || old != value)
+                Engine.Say("prefs " + key + " = " + value);
             values[key] = value;
-            Engine.Say("prefs " + key + " = " + value);
             if (file != null)
                 File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
         }

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Loads a scene of the example as a fresh program would, and keeps what it printed.</summary>
+static class Play
+{
+    public static readonly List<string> Lines = new List<string>();
+    public static string Prefs;
+
+    /// <summary>A new program run: the scripts' statics back to their initial values.</summary>
+    public static void Load(string scene, string prefs = null)
+    {
+        foreach (Type t in typeof(MainMenu).Assembly.GetTypes())
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
+        Prefs = prefs ?? Path.GetTempFileName();
+        if (prefs == null)
+            File.Delete(Prefs);
+        Host.Load(scene, Prefs);
+        Lines.Clear();
+        Engine.Output += line => Lines.Add(line);
+    }
+
+    public static bool Saw(string text) { return Lines.Any(l => l.Contains(text)); }
+
+    public static GameObject Find(string name) { return GameObject.Find(name); }
+
+    public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+    /// <summary>Runs until the condition holds, failing after the given seconds.</summary>
+    public static void Until(Func<bool> condition, float seconds = 20)
+    {
+        for (float t = 0; !condition(); t += Host.Step)
+        {
+            Assert.True(t < seconds, "condition not reached");
+            Engine.Frame(Host.Step);
+        }
+    }
+}
