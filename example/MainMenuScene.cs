@@ -20,7 +20,7 @@ public static partial class Scenes
         catAnim.Clips("idle", 1f, "start", 2f, "walk", 0.8f, "run", 0.6f, "jump", 0.7f, "crash", 1f);
         Make("Bip01 Spine3", 0, 0.15f, 0, catAnim);
         Make("CatShield", 0, 0.15f, 0, catAnim).Shown();
-        GameObject detector = Make("ObjtDetector", 1, 0.2f, 0, rotation).Size(0.8f, 0.3f, 0.3f);
+        GameObject detector = Make("ObjtDetector", 1, 0.2f, 0, rotation).Size(0.8f, 0.3f, 1.5f);
         detector.Box<BoxCollider>();
         detector.AddComponent<Rigidbody>().isKinematic = true;
         detector.AddComponent<ObjtDetector>().textObst = Make("ObstWarning", 0, 0.5f, 0, detector).Text();
@@ -54,7 +54,7 @@ public static partial class Scenes
         refer.Box<BoxCollider>(true);
         refer.AddComponent<Rigidbody>().isKinematic = true;
         refer.AddComponent<signDetection>();
-        Make("FloorPoint", -0.15f, -49.5f, 50).Size(0.2f, 0.3f, 0.1f).Box<BoxCollider>(true);
+        Make("FloorPoint", -0.3f, -49.5f, 50).Size(0.5f, 0.6f, 0.1f).Box<BoxCollider>(true);
         GameObject playerLevel = Make("PlayerLevel", 0, -50, 50);
         balancePoint balance = Make("BalancePoint", 0, -50, 50).AddComponent<balancePoint>();
         balance.refer = refer.transform;
@@ -144,12 +144,13 @@ public static partial class Scenes
     }
 
     /// <summary>A house prefab, 8 long, with one obstacle at the cat's height in a side lane
-    /// (z offset from the middle), a rotateWall and the DecoCreator marker at its far end.</summary>
+    /// (z offset from the middle), a rotateWall and the DecoCreator marker at its far end, tall so
+    /// that a tilted house still meets the runner on the floor.</summary>
     static GameObject House(string name, float lane, bool wall, GameObject info)
     {
         GameObject house = Make(name, 0, 0, 0).Shown();
         Make("rotateWall", 4, 0.8f, 1.5f, house).Shown();
-        Make("DecoCreator", 8, 0, 0, house).Size(0.2f, 3, 4).Tagged("DecoCreator").Box<BoxCollider>(true);
+        Make("DecoCreator", 8, 0, 0, house).Size(0.2f, 20, 4).Tagged("DecoCreator").Box<BoxCollider>(true);
         GameObject obstacle = Make(wall ? "Wall" : "Obstacle", 5, -0.05f, lane, house).Size(0.3f, 0.3f, 0.3f).Shown();
         obstacle.Box<MeshCollider>();
         CrashObj crash = obstacle.AddComponent<CrashObj>();

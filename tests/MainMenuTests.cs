@@ -152,7 +152,7 @@ public class MainMenuTests
         Assert.Equal("Back\nPlay", Play.Get<otherGames>("MoreGamesObj(Clone)").playText.text);
         foreach (string game in new[] { "coche", "ninia", "ahorcado", "dragons" })
             Host.Tap(game);
-        Assert.Equal(4, Play.Lines.Count(l => l.StartsWith("open https://play.google.com/store/apps/details?id=com.example.")));
+        Assert.Equal(4, Play.Lines.Count(l => l.Contains("open https://play.google.com/store/apps/details?id=com.example.")));
         Host.Tap("back");
         Host.Run(0.1f);
         Assert.Null(Play.Find("MoreGamesObj(Clone)"));

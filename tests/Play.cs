@@ -28,10 +28,15 @@ static class Play
             File.Delete(Prefs);
         Host.Load(scene, Prefs);
         Lines.Clear();
-        Engine.Output += line => Lines.Add(line);
+        Engine.Output += line => Lines.Add($"{Time.time:F2} {line}");
     }
 
     public static bool Saw(string text) { return Lines.Any(l => l.Contains(text)); }
+
+    public static int Count(string line) { return Lines.Count(l => l.EndsWith(" " + line)); }
+
+    /// <summary>A scene object by name, prefabs and inactive ones included.</summary>
+    public static GameObject Built(string name) { return Host.Built.First(o => o.name == name); }
 
     public static GameObject Find(string name) { return GameObject.Find(name); }
 
