@@ -250,4 +250,55 @@ public class RunTests
         Assert.Contains(GameObject.FindGameObjectsWithTag("destroyOnCrash"), h => h.transform.eulerAngles.z != 0);
         Assert.NotNull(Play.Find("changed"));
     }
+
+    [Fact]
+    public void PowerUpsTakeEffectUntilTheCrash()
+    {
+        Run();
+        GameObject[] powerUps = Play.Get<decoCreator>("DecoRunner").powerUp;
+        GameObject shield = Ahead(powerUps[1], 0.5f);
+        Play.Until(() => CrashObj.powerUpEffect == 2, 2);
+        Host.Run(0.05f);
+        Assert.True(!shield && Play.Find("CatShield").renderer.enabled);
+        Assert.Equal("Invulnerable", Menu.inGameInfoText.text);
+        GameObject noDog = Ahead(powerUps[0], 0.5f);
+        Host.Run(1);
+        Assert.True(noDog && CrashObj.powerUpEffect == 2);
+        Host.Key("Escape");
+        Assert.True(CrashObj.powerUpEffect == 0 && !Play.Find("CatShield").renderer.enabled);
+        Host.Run(1.6f);
+
+        Host.Tap("start");
+        Play.Until(() => avance.isControllable);
+        Ahead(powerUps[2], 0.5f);
+        Play.Until(() => CrashObj.powerUpEffect == 3, 2);
+        Host.Run(0.05f);
+        Assert.Equal("Super Speed", Menu.inGameInfoText.text);
+        Assert.Equal(Target.position, Play.Find("CamLookAt").transform.position);
+        float score = MainMenu.score, speed = balancePoint.catSpeed;
+        Input.acceleration = new Vector3(0.7f, -0.7f, 0);
+        Host.Run(1);
+        Assert.Equal(0.17f, MainMenu.score - score, 2);
+        Assert.Equal(speed, balancePoint.catSpeed);
+    }
+
+    [Fact]
+    public void TheCameraEasesAfterTheTargetAndReturnsAtTheCrash()
+    {
+        Run();
+        Transform look = Play.Find("CamLookAt").transform, camera = Camera.main.transform;
+        Vector3 lookStart = look.position, cameraStart = camera.position;
+        Host.Run(3);
+        Vector3 before = look.position;
+        Host.Run(Host.Step);
+        Assert.Equal(Vector3.Lerp(before, Target.position, 0.03f).x, look.position.x, 3);
+        Vector3 toFocus = (Play.Find("CamPointRay").transform.position - camera.position).normalized;
+        Assert.Equal(1, Vector3.Dot(camera.forward, toFocus), 2);
+        Assert.True(camera.position.x > cameraStart.x && camera.position.x < Play.Find("up").transform.position.x);
+        Host.Key("Escape");
+        Host.Run(1.25f);
+        Assert.Equal(lookStart, look.position);
+        Assert.Equal(cameraStart, camera.position);
+        Assert.Equal(Quaternion.identity.w, camera.rotation.w, 3);
+    }
 }
