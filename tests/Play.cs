@@ -13,16 +13,15 @@ static class Play
 {
     public static readonly List<string> Lines = new List<string>();
     public static string Prefs;
+    static List<(FieldInfo, object)> statics;
 
     /// <summary>A new program run: the scripts' statics back to their initial values.</summary>
     public static void Load(string scene, string prefs = null)
     {
-        foreach (Type t in typeof(MainMenu).Assembly.GetTypes())
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
-        }
+        statics = statics ?? typeof(MainMenu).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToList();
+        foreach (var (field, value) in statics)
+            field.SetValue(null, value);
         Prefs = prefs ?? Path.GetTempFileName();
         if (prefs == null)
             File.Delete(Prefs);
