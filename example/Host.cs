@@ -24,11 +24,6 @@ public static class Host
         Cameras.Clear();
         PlayerPrefs.Open(prefsFile);
         UnityEngine.Random.InitState(1);
-        Screen.width = 960;
-        Screen.height = 640;
-        SystemInfo.processorCount = 2;
-        iPhoneSettings.generation = iPhoneGeneration.iPhone4;
-        Time.fixedDeltaTime = 0.02f;
         if (scene == "MainMenu")
             Scenes.MainMenu();
         else if (scene == "StartText")

@@ -45,8 +45,8 @@ public class DecoCre2 : MonoBehaviour
         if (other.gameObject.tag == "DecoCreator" && !this.created)
         {
             this.created = true;
-            this.StartCoroutine_Auto(this.RandomT());
             this.casa = (GameObject)UnityEngine.Object.Instantiate(this.house, other.transform.position, other.transform.rotation);
+            this.StartCoroutine_Auto(this.RandomT());
             // eulerAngles are 0 to 360, so 251 to 310 and 110 to 250 are the two turn directions;
             // other angles get a random tilt.
             if (other.transform.eulerAngles.z >= 251 && other.transform.eulerAngles.z <= 310)

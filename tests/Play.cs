@@ -16,8 +16,12 @@ static class Play
     static List<(FieldInfo, object)> statics;
 
     /// <summary>A new program run: the scripts' statics back to their initial values.</summary>
-    public static void Load(string scene, string prefs = null)
+    public static void Load(string scene, string prefs = null, Action device = null)
     {
+        Screen.width = 960;
+        Screen.height = 640;
+        iPhoneSettings.generation = iPhoneGeneration.iPhone4;
+        device?.Invoke();
         statics = statics ?? typeof(MainMenu).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             .Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToList();
         foreach (var (field, value) in statics)

@@ -45,8 +45,7 @@ public class StartTextTests
         Host.Run(0.1f);
         Assert.True(Play.Find("RunningDog(Clone)") && Play.Find("Pause"));
 
-        Play.Load("StartText");
-        Screen.height = 320;
+        Play.Load("StartText", null, () => Screen.height = 320);
         Input.acceleration = new Vector3(0.9f, 0, -0.4f);
         Host.Run(1.05f);
         Assert.Equal("small", Start.textStart.font.name);
