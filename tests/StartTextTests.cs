@@ -7,7 +7,7 @@ public class StartTextTests
 {
     static StartText Start => Play.Get<StartText>("START");
 
-    public static void Run(string prefs = null)
+    internal static void Run(string prefs = null)
     {
         string file = Path.GetTempFileName();
         File.WriteAllText(file, prefs ?? "");
