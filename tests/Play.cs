@@ -34,6 +34,14 @@ static class Play
         Engine.Output += line => Lines.Add($"{Time.time:F2} {line}");
     }
 
+    /// <summary>A settings file holding the given key=value lines, as a saved earlier run left it.</summary>
+    public static string Saved(string prefs)
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, prefs ?? "");
+        return file;
+    }
+
     public static bool Saw(string text) { return Lines.Any(l => l.Contains(text)); }
 
     public static int Count(string line) { return Lines.Count(l => l.EndsWith(" " + line)); }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,9 +12,7 @@ public class RunTests
     /// <summary>Loads the scene (with saved settings, if given) and starts a run up to control.</summary>
     static void Run(string prefs = null)
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, prefs ?? "");
-        Play.Load("MainMenu", file);
+        Play.Load("MainMenu", Play.Saved(prefs));
         Host.Run(0.5f);
         Host.Tap("start");
         Play.Until(() => avance.isControllable);

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +8,7 @@ public class StartTextTests
 
     internal static void Run(string prefs = null)
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, prefs ?? "");
-        Play.Load("StartText", file);
+        Play.Load("StartText", Play.Saved(prefs));
         Host.Run(2.5f);
         Host.Tap("START");
         Play.Until(() => ControllerNew.isControllable);

@@ -296,13 +296,12 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Escape, Space, Return, Menu }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     /// <summary>Input the host sets before a frame; touches, mouse downs and key ups last one frame.</summary>
