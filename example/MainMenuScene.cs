@@ -36,6 +36,8 @@ public static partial class Scenes
         dog.dogInAudio = Sound("dogIn", 1);
         dog.dogOutAudio = Sound("dogOut", 1);
         doggy.AddComponent<Rigidbody>().isKinematic = true;
+        // The deco runner waits just before DecoCreatorStart, so each run's first house is made as
+        // the run begins; angulos stays off (a test turns it on).
         Make("DecoCreatorStart", 1.6f, 0.2f, 0.6f).Size(0.2f, 3, 4).Tagged("DecoCreator").Box<BoxCollider>(true);
         GameObject deco = Runner("DecoRunner", 1, true, false);
         deco.AddComponent<Rigidbody>().isKinematic = true;
