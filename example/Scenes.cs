@@ -70,8 +70,8 @@ public static partial class Scenes
     }
 
     /// <summary>The floor: one long box whose top is at y 0.</summary>
-    static void Floor(float z)
+    static void Floor(float z, int layer = 0)
     {
-        Make("Floor", 500, -0.5f, z).Size(1100, 1, 6).Box<BoxCollider>();
+        Make("Floor", 500, -0.5f, z).Size(1100, 1, 6).Tagged("Untagged", layer).Box<BoxCollider>();
     }
 }

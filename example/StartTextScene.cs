@@ -1,6 +1,6 @@
 // The StartText game's scene. The cat runs along +x from the origin; the camera starts looking
 // along +z at the START button, and the buttons stand between them. Ground rays see the floor's
-// layer only; floor steps are on layer 11, the info buttons on 8, the pause button on 10.
+// layer, 12, only; floor steps are on layer 11, the info buttons on 8, the pause button on 10.
 using UnityEngine;
 
 public static partial class Scenes
@@ -8,7 +8,7 @@ public static partial class Scenes
     public static void StartText()
     {
         Input.acceleration = new Vector3(0, 0, -1);
-        Floor(0);
+        Floor(0, 12);
         for (int i = 1; i <= 100; i++)
             Make("Step", i * 2f, 0.05f, 0).Size(0.1f, 0.2f, 3).Tagged("Untagged", 11).Box<BoxCollider>();
         GameObject crashInfo = Label("CrashInfo").Prefab();
@@ -18,7 +18,7 @@ public static partial class Scenes
         GameObject cat = Make("Cat", 0, 0.26f, 0);
         cat.AddComponent<Rigidbody>().isKinematic = true;
         ControllerNew controller = cat.AddComponent<ControllerNew>();
-        controller.mask = 1;
+        controller.mask = 1 << 12;
         controller.rayPosition = Make("CatRay", 0.3f, 0.23f, 0, cat).transform;
         controller.shadow = Make("Shadow", -1, 0.75f, -0.05f, cat).Shown();
         GameObject rotation = Make("CatRot", 0, 0, 0, cat);
@@ -47,7 +47,7 @@ public static partial class Scenes
         target.AddComponent<AudioSource>();
         cameraTarget follow = target.AddComponent<cameraTarget>();
         follow.rayPosition = Make("CamTargetRay", 0, -0.2f, 0, target).transform;
-        follow.mask = 1;
+        follow.mask = 1 << 12;
         follow.music = Sound("music", 60);
         DecoCre2 deco = target.AddComponent<DecoCre2>();
         deco.piece01 = Piece("piece01");

@@ -117,6 +117,21 @@ public class StartTextRunTests
     }
 
     [Fact]
+    public void ASecondRunInTheSameLaunchEndsOnItsObstacleWithItsScore()
+    {
+        StartTextTests.Run("easy=1");
+        Input.acceleration = new Vector3(0.3f, -0.2f, -1);
+        Play.Until(() => ControllerNew.crashed);
+        Assert.Equal(14, PlayerPrefs.GetInt("score"));
+        Input.acceleration = new Vector3(0, -0.2f, -1);
+        Host.Run(5);
+        Host.Tap("START");
+        Play.Until(() => ControllerNew.crashed);
+        Assert.Equal(7, PlayerPrefs.GetInt("score"));
+        Assert.Equal(2, Play.Count("shown CrashInfo(Clone)"));
+    }
+
+    [Fact]
     public void TheCameraTargetEndsTheRunWhenTheCatFallsFarBehind()
     {
         StartTextTests.Run();
