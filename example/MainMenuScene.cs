@@ -30,7 +30,7 @@ public static partial class Scenes
 
         GameObject target = Runner("CamTarget", 0, false, false).Tagged("Player");
         Make("CamFocalPoint", 1, 0, 0, target);
-        GameObject doggy = Runner("Doggy", -3.5f, false, true);
+        GameObject doggy = Runner("Doggy", 1.5f, false, true);
         dogFollower dog = doggy.AddComponent<dogFollower>();
         doggy.AddComponent<AudioSource>();
         dog.dogInAudio = Sound("dogIn", 1);

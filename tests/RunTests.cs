@@ -211,21 +211,24 @@ public class RunTests
         Run();
         Transform dog = Play.Find("Doggy").transform;
         Host.Run(0.1f);
-        Assert.Equal(balancePoint.inicialSpeed, balancePoint.dogSpeed);
-        dog.position = Target.position - new Vector3(2, 0, 0);
-        Host.Run(0.1f);
         Assert.Equal(balancePoint.inicialSpeed - 0.25f, balancePoint.dogSpeed);
-        dog.position = Target.position - new Vector3(0.3f, 0, 0);
-        Host.Run(0.1f);
-        Assert.True(dogFollower.dogIn && Play.Saw("sound dogIn on Doggy"));
+        Play.Until(() => dogFollower.dogIn, 10);
+        Assert.True(Play.Saw("sound dogIn on Doggy"));
+        Host.Run(Host.Step);
         Assert.Equal(balancePoint.inicialSpeed + 0.25f, balancePoint.dogSpeed);
-        dog.position = Target.position - new Vector3(2, 0, 0);
+        Play.Until(() => !dogFollower.dogIn, 2);
+        Assert.True(Play.Saw("sound dogOut on Doggy"));
+        Ahead(Play.Get<decoCreator>("DecoRunner").powerUp[0], 0.5f);
+        Play.Until(() => CrashObj.powerUpEffect == 1, 2);
+        int dogIn = Play.Count("sound dogIn on Doggy");
+        Host.Run(3);
+        Assert.Equal(dogIn, Play.Count("sound dogIn on Doggy"));
+        dog.position = Target.position - new Vector3(4, 0, 0);
         Host.Run(0.1f);
-        Assert.True(!dogFollower.dogIn && Play.Saw("sound dogOut on Doggy"));
-        CrashObj.powerUpEffect = 1;
-        dog.position = Target.position;
-        Host.Run(0.1f);
-        Assert.False(dogFollower.dogIn);
+        Assert.Equal(balancePoint.inicialSpeed, balancePoint.dogSpeed);
+        Host.Key("Escape");
+        Host.Run(1.3f);
+        Assert.Equal(new Vector3(1.5f, 0, 0.59f), dog.position);
     }
 
     [Fact]
