@@ -112,9 +112,9 @@ public class ControllerNew : MonoBehaviour
         }
         if (!this.jumpTime)
         {
-            // Keeps the ray hit between 0.45 and 0.53 below the ray origin: further away pulls the
-            // cat down, closer pushes it up, and inside that band counts as grounded.
-            if (this.hit.distance >= 0.53f)
+            // Keeps the ray hit between 0.45 and 0.53 below the ray origin: further away or no hit
+            // pulls the cat down, closer pushes it up, and inside that band counts as grounded.
+            if (this.hit.distance >= 0.53f || !this.hit.collider)
             {
                 // Translate uses minus up, so a positive verticalSpeed moves the cat down.
                 this.verticalSpeed = this.gravityPower * 0.01f;

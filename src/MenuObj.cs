@@ -78,8 +78,8 @@ public class MenuObj : MonoBehaviour
 	
 	public virtual IEnumerator  Music (){
 		once = true;
-		// Successive taps set music to true, false, true and so on, while musicVar goes 1, 2, 1.
-		if (musicVar==1) music = false;
+		// Each tap turns music off if it is on and on if it is off.
+		if (music) music = false;
 		else 
 			{musicVar = 0; music=true;}
 		musicVar++;
@@ -89,7 +89,7 @@ public class MenuObj : MonoBehaviour
 	
 	public virtual IEnumerator  Sounds (){
 		once = true;
-		if (soundsVar==1) sounds = false;
+		if (sounds) sounds = false;
 		else 
 			{soundsVar = 0; sounds=true;}
 		soundsVar++;

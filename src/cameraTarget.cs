@@ -52,9 +52,8 @@ public class cameraTarget : MonoBehaviour
             }
         }
         // Keeps the ray hit distance inside 0.45 to 0.53. Above that band the camera sinks 0.03
-        // per frame, and below it the camera rises 0.02. hit keeps its last value when the ray
-        // misses.
-        if (hit.distance >= 0.53f)
+        // per frame, and below it the camera rises 0.02. A missed ray sinks it too.
+        if (hit.distance >= 0.53f || !hit.collider)
         {
             this.verticalSpeed = 0.03f;
         }

@@ -106,11 +106,7 @@ public class StartTextTests
 
         Host.Tap("MusicOn");
         Host.Run(0.5f);
-        Assert.True(MenuObj.music);
-        Host.Tap("MusicOn");
-        Host.Run(0.5f);
-        Host.Tap("SoundsOn");
-        Host.Run(0.5f);
+        Assert.False(MenuObj.music);
         Host.Tap("SoundsOn");
         Host.Run(0.5f);
         Assert.Equal("How to play \nAbout\nMusic Off\nSounds Off", text.text);
