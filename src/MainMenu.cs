@@ -46,7 +46,6 @@ public class MainMenu : MonoBehaviour
 	public AudioClip startAudio;
 	public AudioClip crashAudio;
 	public bool androidPlatform;
-	RaycastHit hit;
 	float alpha;
 	AudioSource musicAudio;
 	int dificulty;
@@ -615,6 +614,7 @@ public class MainMenu : MonoBehaviour
 	public virtual IEnumerator checkClick()
 	{
 		Ray ray = cameraMenu.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
 		// A click is matched by the name of the collider hit by a ray from the menu camera, so
 		// renaming a button object in the scene breaks its action.
 		if (Physics.Raycast(ray, out hit))
@@ -796,11 +796,11 @@ public class MainMenu : MonoBehaviour
 	public virtual IEnumerator TutorialHere()
 	{
 		DeactivateAll();
-		this.tutorial = ((GameObject) (UnityEngine.Object.Instantiate(tutorialObj, this.transform.position, this.transform.rotation)));
+		GameObject shown = this.tutorial = ((GameObject) (UnityEngine.Object.Instantiate(tutorialObj, this.transform.position, this.transform.rotation)));
 		// The tutorial closes by itself after 8.5 s. If a menu action has already destroyed it,
 		// the menu is left as that action set it.
 		yield return new WaitForSeconds(8.5f);
-		if (this.tutorial)
+		if (shown)
 		{
 			UnityEngine.Object.Destroy(this.tutorial);
 			DeactivateAll();

@@ -6,6 +6,7 @@ using System.Collections;
 	/// </summary>
 	public class ObjtDetector:MonoBehaviour{
 	bool once;
+	int warnings;
 	Transform catRotation;
 	public TextMesh textObst;
 	
@@ -37,14 +38,17 @@ using System.Collections;
 	}
 	
 	/// <summary>
-	/// The warning is blocked for 0.5 s, then stays visible another 0.7 s, 1.2 s in total.
+	/// The warning is blocked for 0.5 s, then stays visible another 0.7 s, 1.2 s in total; a
+	/// later warning is left for its own TextOut to clear.
 	/// </summary>
 	public virtual IEnumerator TextOut(){
 		once=true;
+		int warning=++warnings;
 		yield return new WaitForSeconds(0.5f);
 		once=false;
 		yield return new WaitForSeconds(0.7f);
-		textObst.text=string.Empty;
+		if(warning==warnings)
+			textObst.text=string.Empty;
 	}
 	
 	/// <summary>

@@ -50,11 +50,10 @@ public class avance : MonoBehaviour {
 	
 	public virtual void  Update (){
 		ray = new Ray(rayPosition.position,transform.up*-1);
-		Quaternion rotan=default(Quaternion);
+		Quaternion rotan=Quaternion.identity;
 		
 		if(isControllable){
-			// With no ground within 4 units rotan stays the default quaternion and is assigned as
-			// is.
+			// With no ground within 4 units rotan stays the identity, so the runner stands upright.
 			if(Physics.Raycast(ray,out hit,4))
 				rotan=Quaternion.FromToRotation(Vector3.up,hit.normal);
 			transform.localRotation=rotan;

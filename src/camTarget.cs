@@ -34,7 +34,7 @@ public class camTarget : MonoBehaviour {
 		
 		ray = new Ray(rayPosition.position,transform.up*-1);
 		
-		Quaternion rotan=default(Quaternion);
+		Quaternion rotan=Quaternion.identity;
 		if(avance.cameraStart){
 			if(Physics.Raycast(ray,out hit,4))
 				rotan=Quaternion.FromToRotation(Vector3.up,hit.normal);
