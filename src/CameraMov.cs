@@ -111,7 +111,6 @@ public class CameraMov : MonoBehaviour
         this.transform.rotation = this.origRot;
         this.alpha = 1;
         this.StartCoroutine_Auto(this.FadeIn(this.fadingTime));
-        yield break;
     }
 
     /// <summary>
@@ -127,7 +126,6 @@ public class CameraMov : MonoBehaviour
             totalTime += Time.deltaTime;
             yield return null;
         }
-        yield break;
     }
 
     public virtual IEnumerator FadeOut(float duration)
@@ -139,10 +137,5 @@ public class CameraMov : MonoBehaviour
             totalTime += Time.deltaTime;
             yield return null;
         }
-        yield break;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -36,8 +36,4 @@ public class CatAniSpeed : MonoBehaviour
             this.animation["run"].speed = 1.3f;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -198,7 +198,6 @@ public class ControllerNew : MonoBehaviour
             this.two = true;
             this.safetyControl = true;
         }
-        yield break;
     }
 
     public virtual void Control()
@@ -259,7 +258,6 @@ public class ControllerNew : MonoBehaviour
         this.jumpTime = false;
         yield return new WaitForSeconds(0.2f);
         this.isJumping = false;
-        yield break;
     }
 
     public virtual IEnumerator Die()
@@ -278,11 +276,6 @@ public class ControllerNew : MonoBehaviour
         this.cat.animation.Play("idle");
         // Signals that the run is reset; DestroyInside objects remove themselves on this flag.
         StartText.readyToStart = true;
-        yield break;
-    }
-
-    public virtual void Main()
-    {
     }
 
     public static float PlayerSpeed;

@@ -57,10 +57,5 @@ public class CrashObj : MonoBehaviour
             yield return new WaitForSeconds(1.8f);
             this.once = false;
         }
-        yield break;
-    }
-
-    public virtual void Main()
-    {
     }
 }

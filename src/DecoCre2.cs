@@ -28,10 +28,6 @@ public class DecoCre2 : MonoBehaviour
         this.random = 1;
     }
 
-    static DecoCre2()
-    {
-    }
-
     public virtual void Start()
     {
         // The first piece placed is always piece01; RandomT picks the next one only after the
@@ -116,7 +112,6 @@ public class DecoCre2 : MonoBehaviour
             this.onlyOne = false;
             this.created = false;
         }
-        yield break;
     }
 
     public virtual void RandomAngle()
@@ -153,10 +148,6 @@ public class DecoCre2 : MonoBehaviour
         DecoCre2.adding = 0;
         this.onlyOne = false;
         this.created = false;
-    }
-
-    public virtual void Main()
-    {
     }
 
     public static int adding;

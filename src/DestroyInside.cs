@@ -14,8 +14,4 @@ public class DestroyInside : MonoBehaviour
             UnityEngine.Object.Destroy(this.gameObject, 0.1f);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

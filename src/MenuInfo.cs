@@ -124,7 +124,4 @@ public class MenuInfo : MonoBehaviour
 		
 		once = false;
 	}
-	
-	// Require MonoBehaviour Control
-	public virtual void Main() {}
 }

@@ -121,7 +121,4 @@ public class MenuObj : MonoBehaviour
 		DestroyObject(HowToObj);
 		howTo = false;
 	}
-	
-	// Require MonoBehaviour Control
-	public virtual void Main() {}
 }
