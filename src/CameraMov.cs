@@ -10,26 +10,16 @@ using UnityEngine;
 public class CameraMov : MonoBehaviour
 {
     private Transform target;
-    public float distance;
-    public float altura;
+    public float distance = 6f;
+    public float altura = 3f;
     private float height;
-    public float heightDamping;
-    public float rotationDamping;
+    public float heightDamping = 2f;
+    public float rotationDamping = 3f;
     public GameObject fadingObj;
-    public float fadingTime;
-    private float alpha;
+    public float fadingTime = 1.5f;
+    private float alpha = 1f;
     private Vector3 origPos;
     private Quaternion origRot;
-
-    public CameraMov()
-    {
-        this.distance = 6f;
-        this.altura = 3f;
-        this.heightDamping = 2f;
-        this.rotationDamping = 3f;
-        this.fadingTime = 1.5f;
-        this.alpha = 1f;
-    }
 
     public virtual void Start()
     {

@@ -13,15 +13,16 @@ public class ControllerNew : MonoBehaviour
     public static bool isControllable;
     public GameObject cat;
     public GameObject shadow;
-    public LayerMask mask;
+    // A mask of -1 sets every bit, so the ground ray hits all layers.
+    public LayerMask mask = -1;
     public Transform rayPosition;
-    public float slopeStrengh;
-    public float descendStrengh;
-    public float sensitivity;
-    public float jumpPower;
-    public float gravityPower;
-    public float inicialSpeed;
-    public float rotationSpeed;
+    public float slopeStrengh = 3.2f;
+    public float descendStrengh = 2.8f;
+    public float sensitivity = 0.2f;
+    public float jumpPower = 3.3f;
+    public float gravityPower = 7f;
+    public float inicialSpeed = 2.5f;
+    public float rotationSpeed = 0.2f;
     public bool PcControls;
     private RaycastHit hit;
     private Vector3 myNormal;
@@ -34,24 +35,6 @@ public class ControllerNew : MonoBehaviour
     private Vector3 origPosition;
     private bool safetyControl;
     private bool two;
-
-    public ControllerNew()
-    {
-        // A mask of -1 sets every bit, so the ground ray hits all layers.
-        this.mask = (LayerMask)(-1);
-        this.slopeStrengh = 3.2f;
-        this.descendStrengh = 2.8f;
-        this.sensitivity = 0.2f;
-        this.jumpPower = 3.3f;
-        this.gravityPower = 7f;
-        this.inicialSpeed = 2.5f;
-        this.rotationSpeed = 0.2f;
-    }
-
-    static ControllerNew()
-    {
-        PlayerSpeed = 2.5f;
-    }
 
     public virtual void Awake()
     {
@@ -278,5 +261,5 @@ public class ControllerNew : MonoBehaviour
         StartText.readyToStart = true;
     }
 
-    public static float PlayerSpeed;
+    public static float PlayerSpeed = 2.5f;
 }

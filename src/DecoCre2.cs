@@ -19,14 +19,9 @@ public class DecoCre2 : MonoBehaviour
     private GameObject casa;
     private GameObject house;
     private bool created;
-    private int random;
+    private int random = 1;
     private float angleZ;
     private bool onlyOne;
-
-    public DecoCre2()
-    {
-        this.random = 1;
-    }
 
     public virtual void Start()
     {

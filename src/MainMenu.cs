@@ -41,12 +41,12 @@ public class MainMenu : MonoBehaviour
 	public GameObject facilIcon;
 	public GameObject hardIcon;
 	public GameObject adsManager;
-	public float waitStart;
+	public float waitStart = 0.4f;
 	public AudioClip runAudio;
 	public AudioClip startAudio;
 	public AudioClip crashAudio;
-	public bool androidPlatform;
-	float alpha;
+	public bool androidPlatform = true;
+	float alpha = 1;
 	AudioSource musicAudio;
 	int dificulty;
 	GameObject tutorial;
@@ -54,13 +54,6 @@ public class MainMenu : MonoBehaviour
 	GameObject doggy;
 	Transform catShadow;
 	bool paused;
-	
-	public MainMenu()
-	{
-		alpha = 1;
-		waitStart = 0.4f;
-		androidPlatform = true;
-	}
 	
 	public virtual void Start()
 	{
