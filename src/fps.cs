@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -36,7 +35,7 @@ public class fps : MonoBehaviour
         if (timeleft <= 0)
         {
             // Average of per-frame rates: 30 frames at 60 fps give 60.00.
-            guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+            guiText.text = (accum / frames).ToString("f2");
             timeleft = updateInterval;
             accum = 0;
             frames = 0;

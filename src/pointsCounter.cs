@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -78,7 +77,7 @@ public class pointsCounter : MonoBehaviour
         {
             gui.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
             score = PlayerPrefs.GetInt("score");
-            gui.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("your last score was ", score.ToString()), " m");
+            gui.text = "your last score was " + score + " m";
         }
         else
         {
@@ -91,7 +90,7 @@ public class pointsCounter : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("BestScr", score);
                 }
-                gui.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("   and your best is ", PlayerPrefs.GetInt("BestScr").ToString()), " m");
+                gui.text = "   and your best is " + PlayerPrefs.GetInt("BestScr") + " m";
             }
             else
             {
@@ -101,7 +100,7 @@ public class pointsCounter : MonoBehaviour
                     // Every two units of carrier x count as one metre, truncated towards zero: x
                     // of 25.6 shows 12 m.
                     score = (int)(carrier.transform.localPosition.x * 0.5f);
-                    gui.text = RuntimeServices.op_Addition(score.ToString(), " m");
+                    gui.text = score + " m";
                 }
                 else
                 {
