@@ -60,38 +60,32 @@ public class PauseHere : MonoBehaviour
     {
         if (!pauseHere)
         {
+            foreach (Touch touch in Input.touches)
             {
-                int _enumerator0 = 0;
-                Touch[] _items0 = Input.touches;
-                int _limit0 = _items0.Length;
-                for (; _enumerator0 < _limit0; _enumerator0 += 1)
+                Ray ray = cam.ScreenPointToRay(touch.position);
+                RaycastHit hit = new RaycastHit();
+                // Only a touch's first frame counts, so holding a finger does not fire a
+                // button every frame.
+                if (touch.phase == TouchPhase.Began && Physics.Raycast(ray, out hit, 100, mask))
                 {
-                    Touch ua = _items0[_enumerator0];
-                    Ray ray = cam.ScreenPointToRay(ua.position);
-                    RaycastHit buda = new RaycastHit();
-                    // Only a touch's first frame counts, so holding a finger does not fire a
-                    // button every frame.
-                    if (ua.phase == TouchPhase.Began && Physics.Raycast(ray, out buda, 100, mask))
+                    if (hit.transform.name == "info" && StartText.readyToStart)
                     {
-                        if (buda.transform.name == "info" && StartText.readyToStart)
-                        {
-                            StartCoroutine_Auto(ToInfo());
-                        }
-                        if (buda.transform.name == "Pause" && !MenuObj.menuHere)
-                        {
-                            StartCoroutine_Auto(ToPause());
-                        }
-                        if (buda.transform.name == "exit" && !MenuObj.menuHere && StartText.readyToStart)
-                        {
-                            Application.Quit();
-                        }
-                        // espera blocks further toggles until Dificulty finishes its 0.3 second
-                        // wait, so one tap flips difficulty once.
-                        if (buda.transform.name == "easy" && !MenuObj.menuHere && StartText.readyToStart && !espera && info)
-                        {
-                            espera = true;
-                            StartCoroutine_Auto(Dificulty());
-                        }
+                        StartCoroutine_Auto(ToInfo());
+                    }
+                    if (hit.transform.name == "Pause" && !MenuObj.menuHere)
+                    {
+                        StartCoroutine_Auto(ToPause());
+                    }
+                    if (hit.transform.name == "exit" && !MenuObj.menuHere && StartText.readyToStart)
+                    {
+                        Application.Quit();
+                    }
+                    // espera blocks further toggles until Dificulty finishes its 0.3 second
+                    // wait, so one tap flips difficulty once.
+                    if (hit.transform.name == "easy" && !MenuObj.menuHere && StartText.readyToStart && !espera && info)
+                    {
+                        espera = true;
+                        StartCoroutine_Auto(Dificulty());
                     }
                 }
             }

@@ -73,19 +73,13 @@ public class StartText : MonoBehaviour
     {
         if (!ControllerNew.isControllable)
         {
+            foreach (Touch touch in Input.touches)
             {
-                int _enumerator0 = 0;
-                Touch[] _items0 = Input.touches;
-                int _limit0 = _items0.Length;
-                for (; _enumerator0 < _limit0; _enumerator0 += 1)
+                Ray ray = Camera.main.ScreenPointToRay(touch.position);
+                // checkOnce keeps several touches or frames from starting more than one run.
+                if (Physics.Raycast(ray, out hit, 100, mask) && hit.collider.gameObject == gameObject && readyToStart && !checkOnce)
                 {
-                    Touch ua = _items0[_enumerator0];
-                    Ray ray = Camera.main.ScreenPointToRay(ua.position);
-                    // checkOnce keeps several touches or frames from starting more than one run.
-                    if (Physics.Raycast(ray, out hit, 100, mask) && hit.collider.gameObject == gameObject && readyToStart && !checkOnce)
-                    {
-                        StartCoroutine_Auto(Started());
-                    }
+                    StartCoroutine_Auto(Started());
                 }
             }
         }
