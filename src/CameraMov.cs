@@ -112,7 +112,7 @@ public class CameraMov : MonoBehaviour
         float totalTime = 0;
         while (totalTime < duration)
         {
-            this.alpha -= (Time.deltaTime / duration);
+            this.alpha -= Time.deltaTime / duration;
             totalTime += Time.deltaTime;
             yield return null;
         }
@@ -121,9 +121,9 @@ public class CameraMov : MonoBehaviour
     public virtual IEnumerator FadeOut(float duration)
     {
         float totalTime = 0;
-        while ((totalTime < duration) && this.alpha <= 1)
+        while (totalTime < duration && this.alpha <= 1)
         {
-            this.alpha += (Time.deltaTime / duration);
+            this.alpha += Time.deltaTime / duration;
             totalTime += Time.deltaTime;
             yield return null;
         }

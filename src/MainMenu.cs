@@ -777,7 +777,7 @@ public class MainMenu : MonoBehaviour
 				DeactivateAll();
 				// The spawned instance is kept so DeactivateAll can destroy it on the next screen
 				// change.
-				moreGames = ((GameObject) (UnityEngine.Object.Instantiate(moreGamesObj, this.transform.position, this.transform.rotation)));
+				moreGames = (GameObject) UnityEngine.Object.Instantiate(moreGamesObj, this.transform.position, this.transform.rotation);
 			}
 			if (hit.transform.name == "tutorial")
 			{
@@ -789,7 +789,7 @@ public class MainMenu : MonoBehaviour
 	public virtual IEnumerator TutorialHere()
 	{
 		DeactivateAll();
-		GameObject shown = this.tutorial = ((GameObject) (UnityEngine.Object.Instantiate(tutorialObj, this.transform.position, this.transform.rotation)));
+		GameObject shown = this.tutorial = (GameObject) UnityEngine.Object.Instantiate(tutorialObj, this.transform.position, this.transform.rotation);
 		// The tutorial closes by itself after 8.5 s. If a menu action has already destroyed it,
 		// the menu is left as that action set it.
 		yield return new WaitForSeconds(8.5f);

@@ -66,7 +66,7 @@ public class StartText : MonoBehaviour
         textStart.transform.localPosition = new Vector3(0.5f, 0.5f, 5);
         // Offsets scale with screen size; negating value2 places the text above centre for the
         // default -0.41.
-        textStart.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+        textStart.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
     }
 
     public virtual void Update()
@@ -181,7 +181,7 @@ public class StartText : MonoBehaviour
         transform.position = new Vector3(-0.38f, 1.674f, -3.533f);
         textStart.transform.localPosition = new Vector3(0.5f, 0.5f, 5);
         textStart.text = "START";
-        textStart.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+        textStart.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
         checkOnce = false;
     }
 

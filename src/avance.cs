@@ -38,9 +38,9 @@ public class avance : MonoBehaviour {
 	
 	public virtual void Start () {
 	
-		catAnimation=GameObject.Find("CatAnim") as GameObject;
+		catAnimation=GameObject.Find("CatAnim");
 		catAnimation.animation.Play("idle");
-		catRotation=GameObject.Find("catRotation") as GameObject;
+		catRotation=GameObject.Find("catRotation");
 		startPos=transform.position;
 		if(collisionOn)
 			ActivateCollisions();

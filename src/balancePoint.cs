@@ -37,7 +37,7 @@ public class balancePoint : MonoBehaviour {
 	public virtual void Start () {
 		
 		// Converts the tilt angle from radians to degrees.
-		up = Mathf.Atan2(Input.acceleration.y,Input.acceleration.x)*57.29578f;
+		up = Mathf.Atan2(Input.acceleration.y,Input.acceleration.x)*Mathf.Rad2Deg;
 		
 		
 		inicialSpeed=startSpeed;
@@ -52,7 +52,7 @@ public class balancePoint : MonoBehaviour {
 	public virtual void Update () {
 		if(avance.isControllable){
 			
-			up = Mathf.Atan2(Input.acceleration.y,Input.acceleration.x)*57.29578f;
+			up = Mathf.Atan2(Input.acceleration.y,Input.acceleration.x)*Mathf.Rad2Deg;
 			rotay =  Mathf.SmoothDampAngle(rotay,up,ref smoothVelocity, smooth2);
 			
 			// Skipped in the editor and while powerUpEffect is 3, leaving catSpeed as it was.

@@ -33,8 +33,7 @@ public class cameraTarget : MonoBehaviour
 
     public void Update()
     {
-        Ray ray = new Ray();
-        ray = new Ray(rayPosition.position, -myNormal);
+        Ray ray = new Ray(rayPosition.position, -myNormal);
         if (ControllerNew.isControllable)
         {
             if (Physics.Raycast(ray, out hit, 10f, mask.value))
@@ -45,9 +44,8 @@ public class cameraTarget : MonoBehaviour
             // Roll only follows the ground normal after ActivateSafe has finished its 2.5 s wait.
             if (safetyControl)
             {
-                float z = quaternion.z;
                 Quaternion rotation = base.transform.rotation;
-                rotation.z = z;
+                rotation.z = quaternion.z;
                 base.transform.rotation = rotation;
             }
         }
@@ -70,8 +68,8 @@ public class cameraTarget : MonoBehaviour
             // This starts on every controllable frame. Until two is set 2.5 s later, each call
             // snaps the height to 0.59 and zeroes the roll.
             StartCoroutine(this.ActivateSafe());
-            base.transform.Translate((Vector3) (-Vector3.up * this.verticalSpeed));
-            base.transform.Translate((Vector3) (((Vector3.right * this.CamSpeed) * Time.deltaTime)));
+            base.transform.Translate(-Vector3.up * this.verticalSpeed);
+            base.transform.Translate(Vector3.right * this.CamSpeed * Time.deltaTime);
         }
         if (ControllerNew.crashed)
         {
@@ -136,7 +134,7 @@ public class cameraTarget : MonoBehaviour
 
     public void OnDrawGizmosSelected()
     {
-        Gizmos.color = new Color((float) 0f, (float) 1f, (float) 1f);
+        Gizmos.color = new Color(0f, 1f, 1f);
         Gizmos.DrawWireSphere(base.transform.position, vision);
     }
 }

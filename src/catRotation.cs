@@ -22,7 +22,7 @@ public class catRotation : MonoBehaviour
     public void Update()
     {
         // When easy or onComputer is set, tilt steering and clamping are skipped entirely.
-        if ((ControllerNew.isControllable && !onComputer) && !easy)
+        if (ControllerNew.isControllable && !onComputer && !easy)
         {
             if (this.v == 0)
             {

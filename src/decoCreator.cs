@@ -52,13 +52,13 @@ int randomize;
 			created=true;
 			// The source trigger is disabled so each marker spawns at most once.
 			other.collider.enabled=false;
-			if ((countDown>=0)){
+			if (countDown>=0){
 				countDown--;
 			}
 				
 			else{
 				countDown=Random.Range(1,6);
-				colorize=Random.Range(0,5);;
+				colorize=Random.Range(0,5);
 				Buffer2();
 			}
 			
@@ -129,7 +129,7 @@ int randomize;
 	/// </summary>
 	public virtual void AlignWalls (){
 		
-		wallAngle=GameObject.Find("rotateWall") as GameObject;
+		wallAngle=GameObject.Find("rotateWall");
 		
 		float valY=angleBuffer;
 		Vector3 rot_Y=wallAngle.transform.eulerAngles;

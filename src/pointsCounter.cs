@@ -37,7 +37,7 @@ public class pointsCounter : MonoBehaviour
     {
         transform.position = new Vector3(0.5f, 0.5f, 22);
         gui = (GUIText)GetComponent(typeof(GUIText));
-        gui.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+        gui.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
         if (meterCounter)
         {
             if (Screen.height <= 320)
@@ -75,7 +75,7 @@ public class pointsCounter : MonoBehaviour
         // The flags are checked in order, so a copy with scoreNew set never shows the best score.
         if (scoreNew && StartText.readyToStart && !MenuObj.menuHere)
         {
-            gui.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+            gui.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
             score = PlayerPrefs.GetInt("score");
             gui.text = "your last score was " + score + " m";
         }
@@ -83,7 +83,7 @@ public class pointsCounter : MonoBehaviour
         {
             if (bestScore && StartText.readyToStart && !MenuObj.menuHere)
             {
-                gui.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+                gui.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
                 score = PlayerPrefs.GetInt("score");
                 BestScr = PlayerPrefs.GetInt("BestScr");
                 if (score >= BestScr)
@@ -96,7 +96,7 @@ public class pointsCounter : MonoBehaviour
             {
                 if (meterCounter && ControllerNew.isControllable)
                 {
-                    gui.pixelOffset = new Vector2(Screen.width * value1, 0 - Screen.height * value2);
+                    gui.pixelOffset = new Vector2(Screen.width * value1, -Screen.height * value2);
                     // Every two units of carrier x count as one metre, truncated towards zero: x
                     // of 25.6 shows 12 m.
                     score = (int)(carrier.transform.localPosition.x * 0.5f);

@@ -25,7 +25,7 @@ public class randomizer : MonoBehaviour
             nums = numis[DecoCre2.adding];
         }
         // The last index is read first, and then adding wraps to 0.
-        if (DecoCre2.adding >= checked(numis.Length - 1))
+        if (DecoCre2.adding >= numis.Length - 1)
         {
             DecoCre2.adding = 0;
         }
