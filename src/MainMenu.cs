@@ -313,9 +313,9 @@ public class MainMenu : MonoBehaviour
 	{
 		// Alpha goes 0→1→0 with a full cycle of about 1.54 s (2 / 1.3).
 		float ping = Mathf.PingPong(Time.time * 1.3f, 1);
-		Color restore = menuText.color;
-		restore.a = ping;
-		menuText.color = restore;
+		Color color = menuText.color;
+		color.a = ping;
+		menuText.color = color;
 	}
 	
 	public virtual void Exiting()
@@ -326,15 +326,15 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void DestroyInstances()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("destroyOnCrash");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] spawned = GameObject.FindGameObjectsWithTag("destroyOnCrash");
+		for (int i = 0; i < spawned.Length; i++)
 		{
-			UnityEngine.Object.Destroy(array[i]);
+			UnityEngine.Object.Destroy(spawned[i]);
 		}
-		GameObject[] objectArray2 = GameObject.FindGameObjectsWithTag("powerUp");
-		for (int j = 0; j < objectArray2.Length; j++)
+		GameObject[] powerUps = GameObject.FindGameObjectsWithTag("powerUp");
+		for (int j = 0; j < powerUps.Length; j++)
 		{
-			UnityEngine.Object.Destroy(objectArray2[j]);
+			UnityEngine.Object.Destroy(powerUps[j]);
 		}
 	}
 	

@@ -4,7 +4,7 @@ using System.Collections;
 [System.Serializable]
 public class MenuInfo : MonoBehaviour
 {
-	private GUIText Bonus;
+	private GUIText menuText;
 	private bool once;
 	
 	public Font font1;
@@ -23,7 +23,7 @@ public class MenuInfo : MonoBehaviour
 	/// </summary>
 	public virtual void  Start (){
 		
-		Bonus = GetComponent(typeof(GUIText)) as GUIText;
+		menuText = GetComponent(typeof(GUIText)) as GUIText;
 		
 		if (Screen.height <= 320){
 			value1 = 0.00084f;
@@ -47,7 +47,7 @@ public class MenuInfo : MonoBehaviour
 		
 		guiText.pixelOffset = new Vector2(Screen.width*0.5F, Screen.height*0.5F);
 		
-		Bonus.text = "How to play \nAbout\nMusic On\nSounds On";
+		menuText.text = "How to play \nAbout\nMusic On\nSounds On";
 		
 		transform.position = new Vector3(0, Screen.height*value1, 0);
 	}
@@ -88,10 +88,10 @@ public class MenuInfo : MonoBehaviour
 			}
 			
 			// These four lines show every on/off combination of MenuObj.music and MenuObj.sounds.
-			if(MenuObj.music && MenuObj.sounds) Bonus.text = "How to play \nAbout\nMusic On\nSounds On";
-			else if(!MenuObj.music && !MenuObj.sounds) Bonus.text = "How to play \nAbout\nMusic Off\nSounds Off";
-			else if(!MenuObj.music && MenuObj.sounds) Bonus.text = "How to play \nAbout\nMusic Off\nSounds On";
-			else Bonus.text = "How to play \nAbout\nMusic On\nSounds Off";
+			if(MenuObj.music && MenuObj.sounds) menuText.text = "How to play \nAbout\nMusic On\nSounds On";
+			else if(!MenuObj.music && !MenuObj.sounds) menuText.text = "How to play \nAbout\nMusic Off\nSounds Off";
+			else if(!MenuObj.music && MenuObj.sounds) menuText.text = "How to play \nAbout\nMusic Off\nSounds On";
+			else menuText.text = "How to play \nAbout\nMusic On\nSounds Off";
 		}
 		
 		// once stops a second sequence from starting while one runs; it clears after three steps,
@@ -102,7 +102,7 @@ public class MenuInfo : MonoBehaviour
 			if (Screen.height <= 320) guiText.font = font1A;
 			else guiText.font = fontHDA;
 		
-			Bonus.text = "Concept-Modeling-Programing\nAlex Doe\n\nMusic\nhttp://music.example/people/composer\n\nThanks to my family and friends,\nand specially to Maria Roe,\nSam Doe, Paul Roe, Tom B\nLuis Poe";
+			menuText.text = "Concept-Modeling-Programing\nAlex Doe\n\nMusic\nhttp://music.example/people/composer\n\nThanks to my family and friends,\nand specially to Maria Roe,\nSam Doe, Paul Roe, Tom B\nLuis Poe";
 		}
 	}
 	
@@ -113,13 +113,13 @@ public class MenuInfo : MonoBehaviour
 		else guiText.font = fontHDA;
 		
 		// The leading newlines push the hint lines further down within the text.
-		Bonus.text = "\n\n\n\n\n\n\n\nAlign the device to keep\nthe cat centered";
+		menuText.text = "\n\n\n\n\n\n\n\nAlign the device to keep\nthe cat centered";
 		yield return new WaitForSeconds(timeInfo);
 		
-		Bonus.text = "\n\n\n\n\n\n\n\nTilt forward and backward to\nmove the cat (normal mode)";
+		menuText.text = "\n\n\n\n\n\n\n\nTilt forward and backward to\nmove the cat (normal mode)";
 		yield return new WaitForSeconds(timeInfo);
 		
-		Bonus.text = "\n\n\n\n\n\n\n\nTouch the screen to make\nthe cat jump";
+		menuText.text = "\n\n\n\n\n\n\n\nTouch the screen to make\nthe cat jump";
 		yield return new WaitForSeconds(timeInfo);
 		
 		once = false;

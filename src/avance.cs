@@ -50,13 +50,14 @@ public class avance : MonoBehaviour {
 	
 	public virtual void  Update (){
 		ray = new Ray(rayPosition.position,transform.up*-1);
-		Quaternion rotan=Quaternion.identity;
+		Quaternion groundRotation=Quaternion.identity;
 		
 		if(isControllable){
-			// With no ground within 4 units rotan stays the identity, so the runner stands upright.
+			// With no ground within 4 units groundRotation stays the identity, so the runner stands
+			// upright.
 			if(Physics.Raycast(ray,out hit,4))
-				rotan=Quaternion.FromToRotation(Vector3.up,hit.normal);
-			transform.localRotation=rotan;
+				groundRotation=Quaternion.FromToRotation(Vector3.up,hit.normal);
+			transform.localRotation=groundRotation;
 			
 			// isJumping blocks a new jump until the current clip ends, so taps during a jump are
 			// dropped.

@@ -72,14 +72,12 @@ public class balancePoint : MonoBehaviour {
 	public virtual void BalancePoints (){
 		
 		float distPoints;
-			float posZ=rotay+90;
-			Vector3 rot_y=levelObj.eulerAngles;
-			rot_y.z=posZ;
-			levelObj.eulerAngles=rot_y;
+			Vector3 levelAngles=levelObj.eulerAngles;
+			levelAngles.z=rotay+90;
+			levelObj.eulerAngles=levelAngles;
 			
-			float zPlayer=player.eulerAngles.z;
 			Vector3 playerLevelAngles=playerObj.eulerAngles;
-			playerLevelAngles.z=zPlayer;
+			playerLevelAngles.z=player.eulerAngles.z;
 			playerObj.eulerAngles=playerLevelAngles;
 		
 		

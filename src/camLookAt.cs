@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class camLookAt : MonoBehaviour {
 	float cameraSpeed=0.03f;
-	Transform playy;
+	Transform target;
 	Transform camFocus;
 	
 	public Transform  up;
@@ -25,7 +25,7 @@ public class camLookAt : MonoBehaviour {
 	public virtual void Start () {
 		startPos=transform.position;
 		if(!follow){
-			playy=GameObject.Find("CamTarget").transform;
+			target=GameObject.Find("CamTarget").transform;
 			
 			camFocus=GameObject.Find("CamPointRay").transform;
 			
@@ -34,7 +34,7 @@ public class camLookAt : MonoBehaviour {
 			camRot=MainCamera.transform.rotation;
 		}
 		else
-			playy=GameObject.Find("CamFocalPoint").transform;
+			target=GameObject.Find("CamFocalPoint").transform;
 	}
 
 	
@@ -44,22 +44,22 @@ public class camLookAt : MonoBehaviour {
 		if(avance.isControllable){
 			// powerUpEffect 3 snaps straight to the target instead of easing 3 percent a frame.
 			if(CrashObj.powerUpEffect==3)
-				transform.position=playy.position;
+				transform.position=target.position;
 			else
-				transform.position= Vector3.Lerp(transform.position,playy.position,cameraSpeed);
+				transform.position= Vector3.Lerp(transform.position,target.position,cameraSpeed);
 			if(!follow){
 				MainCamera.transform.LookAt(camFocus);
 	
 				
 				// z strictly between 115 and 270 lowers the camera; the branch after it covers
 				// every other z above 0 or of at least 270, so at exactly 0 the height stays put.
-				if(playy.eulerAngles.z>115&&playy.eulerAngles.z<270){
+				if(target.eulerAngles.z>115&&target.eulerAngles.z<270){
 					float valY=Mathf.Lerp(MainCamera.transform.position.y,down.position.y,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.y=valY;
 					MainCamera.transform.position=posit;
 				}
-				else if( playy.eulerAngles.z>0 || !(playy.eulerAngles.z<270)){
+				else if( target.eulerAngles.z>0 || !(target.eulerAngles.z<270)){
 					float valY=Mathf.Lerp(MainCamera.transform.position.y,up.position.y,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.y=valY;
@@ -68,13 +68,13 @@ public class camLookAt : MonoBehaviour {
 				
 				// z within 115-215, under 55 or at least 300 aligns x with the up marker; 55-115
 				// goes left, 215-300 goes right.
-				if((playy.eulerAngles.z>115&&playy.eulerAngles.z<215) || playy.eulerAngles.z<55 || !(playy.eulerAngles.z<300)){
+				if((target.eulerAngles.z>115&&target.eulerAngles.z<215) || target.eulerAngles.z<55 || !(target.eulerAngles.z<300)){
 					float valX=Mathf.Lerp(MainCamera.transform.position.x,up.position.x,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.x=valX;
 					MainCamera.transform.position=posit;
 				}
-				else if(playy.eulerAngles.z<215){
+				else if(target.eulerAngles.z<215){
 					float valX=Mathf.Lerp(MainCamera.transform.position.x,left.position.x,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.x=valX;

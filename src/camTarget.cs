@@ -34,10 +34,10 @@ public class camTarget : MonoBehaviour {
 		
 		ray = new Ray(rayPosition.position,transform.up*-1);
 		
-		Quaternion rotan=Quaternion.identity;
+		Quaternion groundRotation=Quaternion.identity;
 		if(avance.cameraStart){
 			if(Physics.Raycast(ray,out hit,4))
-				rotan=Quaternion.FromToRotation(Vector3.up,hit.normal);
+				groundRotation=Quaternion.FromToRotation(Vector3.up,hit.normal);
 			// Ground snapping only when the hit lies strictly between 0.33 and 0.4.
 			if(!(hit.distance>=0.4f)&&!(hit.distance<=0.33f)){
 				float valy=Mathf.Lerp(transform.position.y,hit.point.y,0.4f);
@@ -46,7 +46,7 @@ public class camTarget : MonoBehaviour {
 				transform.position=positio;
 			}
 				
-			transform.localRotation=rotan;
+			transform.localRotation=groundRotation;
 			if(doggy){
 				transform.Translate(balancePoint.dogSpeed*Time.deltaTime,0,0);
 				DogStable();

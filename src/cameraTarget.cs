@@ -18,12 +18,12 @@ public class cameraTarget : MonoBehaviour
     private Vector3 origPos;
     private bool two;
     private bool safetyControl;
-    private Transform player1;
+    private Transform player;
     private bool once;
 
     public void Start()
     {
-        player1 = GameObject.FindWithTag("CatCollision").transform;
+        player = GameObject.FindWithTag("CatCollision").transform;
         myNormal = rayPosition.transform.up;
         origPos = base.transform.position;
         audio.loop = true;
@@ -40,12 +40,12 @@ public class cameraTarget : MonoBehaviour
             {
                 myNormal = Vector3.Lerp(myNormal, hit.normal, rotationSpeed * Time.fixedDeltaTime);
             }
-            Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, myNormal);
+            Quaternion normalRotation = Quaternion.FromToRotation(Vector3.up, myNormal);
             // Roll only follows the ground normal after ActivateSafe has finished its 2.5 s wait.
             if (safetyControl)
             {
                 Quaternion rotation = base.transform.rotation;
-                rotation.z = quaternion.z;
+                rotation.z = normalRotation.z;
                 base.transform.rotation = rotation;
             }
         }
@@ -87,9 +87,9 @@ public class cameraTarget : MonoBehaviour
         {
             audio.volume = 0f;
         }
-        float num = Vector3.Distance(base.transform.position, player1.position);
+        float distance = Vector3.Distance(base.transform.position, player.position);
         // once keeps a single FarAway running, and it clears 1.6 s later.
-        if (((num > vision) && ControllerNew.isControllable) && !once)
+        if (distance > vision && ControllerNew.isControllable && !once)
         {
             StartCoroutine(this.FarAway());
         }

@@ -96,18 +96,16 @@ int randomize;
 			// none is active.
 			if((Random.Range(0,12)>9)&&CrashObj.powerUpEffect==0){
 				powerUpObj=Instantiate(powerUp[Random.Range(0,powerUp.Length)],other.transform.position,Quaternion.identity) as GameObject;
-				float valY=angleZ;
-				Vector3 rot_Y=powerUpObj.transform.eulerAngles;
-				rot_Y.z=valY;
-				powerUpObj.transform.eulerAngles=rot_Y;
+				Vector3 angles=powerUpObj.transform.eulerAngles;
+				angles.z=angleZ;
+				powerUpObj.transform.eulerAngles=angles;
 			}
 			if(angulos){
 				// Integer Range excludes the upper bound, so each step turns -30 to 29 degrees.
 				angleZ+=Random.Range(-30,30);
-				float valY=angleZ;
-				Vector3 rot_Y=casa.transform.eulerAngles;
-				rot_Y.z=valY;
-				casa.transform.eulerAngles=rot_Y;
+				Vector3 angles=casa.transform.eulerAngles;
+				angles.z=angleZ;
+				casa.transform.eulerAngles=angles;
 				
 				AlignWalls();
 			}
@@ -131,10 +129,9 @@ int randomize;
 		
 		wallAngle=GameObject.Find("rotateWall");
 		
-		float valY=angleBuffer;
-		Vector3 rot_Y=wallAngle.transform.eulerAngles;
-		rot_Y.z=valY;
-		wallAngle.transform.eulerAngles=rot_Y;
+		Vector3 angles=wallAngle.transform.eulerAngles;
+		angles.z=angleBuffer;
+		wallAngle.transform.eulerAngles=angles;
 		
 		wallAngle.name="changed";
 		angleBuffer=-angleZ;

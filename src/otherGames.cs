@@ -10,11 +10,11 @@ using UnityEngine;
 	public  TextMesh hangman;
 	public TextMesh dragons;
 	public  TextMesh playText;
-	GameObject Menu1;
+	GameObject mainMenu;
 	Camera thisCam;
 	public bool android = true;
 	public virtual void Start () {
-		Menu1=GameObject.Find("MainMenu") as GameObject;
+		mainMenu=GameObject.Find("MainMenu");
 		// The title is only overwritten on Android; otherwise it keeps whatever text the scene
 		// gives it.
 		if(android)raceTitle.text="Ace Box Race";
