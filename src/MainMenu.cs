@@ -224,7 +224,7 @@ public class MainMenu : MonoBehaviour
 		this.StartCoroutine_Auto(FadeOut(0.6f));
 		// The best score is stored in displayed units plus one and truncated. For example, score
 		// 4.56 gives 45.6, which is stored as 46.
-		if (!(score * 10 <= PlayerPrefs.GetInt("bestScore")))
+		if (score * 10 > PlayerPrefs.GetInt("bestScore"))
 		{
 			PlayerPrefs.SetInt("bestScore", (int) (score * 10 + 1));
 		}

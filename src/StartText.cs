@@ -132,7 +132,7 @@ public class StartText : MonoBehaviour
         textStart.text = string.Empty;
         // A tilt between -0.82 and 0.82 is kept as the starting tilt; anything beyond falls back
         // to -0.7.
-        if (!(Input.acceleration.x >= 0.82f) && Input.acceleration.x > -0.82f)
+        if (Input.acceleration.x < 0.82f && Input.acceleration.x > -0.82f)
         {
             giroInicio = Input.acceleration.x;
         }

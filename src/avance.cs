@@ -74,7 +74,7 @@ public class avance : MonoBehaviour {
 			}
 			// Snap toward the ground only when the ray distance is strictly between 0.175 and
 			// 0.195; outside that band the height is left alone.
-			if(!(hit.distance>=0.195f)&&!(hit.distance<=0.175f)){
+			if(hit.distance<0.195f&&hit.distance>0.175f){
 				float valy=Mathf.Lerp(transform.position.y,hit.point.y,0.4f);
 				Vector3 positio=transform.position;
 				positio.y=valy;
@@ -166,7 +166,7 @@ public class avance : MonoBehaviour {
 			Vector3 positio=catRotation.transform.position;
 			positio.z=valz;
 			catRotation.transform.position=positio;
-			if(!(catRotation.transform.position.z>=0.9f)){
+			if(catRotation.transform.position.z<0.9f){
 				// Only the y component of the slerped quaternion is copied, so the result is not a
 				// normalized rotation.
 				float valy=Quaternion.Slerp(catRotation.transform.rotation,Quaternion.AngleAxis (-45,Vector3.up),velocity*Time.deltaTime).y;
@@ -186,7 +186,7 @@ public class avance : MonoBehaviour {
 			Vector3 positio=catRotation.transform.position;
 			positio.z=valz;
 			catRotation.transform.position=positio;
-			if(!(catRotation.transform.position.z<=0.4f)){
+			if(catRotation.transform.position.z>0.4f){
 				float valy=Quaternion.Slerp(catRotation.transform.rotation,Quaternion.AngleAxis (45,Vector3.up),velocity*Time.deltaTime).y;
 				Quaternion rotatio=catRotation.transform.localRotation;
 				rotatio.y=valy;
@@ -204,13 +204,13 @@ public class avance : MonoBehaviour {
 			Vector3 positio=catRotation.transform.position;
 			positio.z=valz;
 			catRotation.transform.position=positio;
-			if(!(catRotation.transform.position.z>=0.4f)){
+			if(catRotation.transform.position.z<0.4f){
 				float valy=Quaternion.Slerp(catRotation.transform.rotation,Quaternion.AngleAxis (-45,Vector3.up),velocity*Time.deltaTime).y;
 				Quaternion rotatio=catRotation.transform.localRotation;
 				rotatio.y=valy;
 				catRotation.transform.localRotation=rotatio;
 			}
-			else if(!(catRotation.transform.position.z<=0.8f)){
+			else if(catRotation.transform.position.z>0.8f){
 				float valy=Quaternion.Slerp(catRotation.transform.rotation,Quaternion.AngleAxis (45,Vector3.up),velocity*Time.deltaTime).y;
 				Quaternion rotatio=catRotation.transform.localRotation;
 				rotatio.y=valy;

@@ -59,7 +59,7 @@ public class camLookAt : MonoBehaviour {
 					posit.y=valY;
 					MainCamera.transform.position=posit;
 				}
-				else if( target.eulerAngles.z>0 || !(target.eulerAngles.z<270)){
+				else if( target.eulerAngles.z>0 || target.eulerAngles.z>=270){
 					float valY=Mathf.Lerp(MainCamera.transform.position.y,up.position.y,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.y=valY;
@@ -68,7 +68,7 @@ public class camLookAt : MonoBehaviour {
 				
 				// z within 115-215, under 55 or at least 300 aligns x with the up marker; 55-115
 				// goes left, 215-300 goes right.
-				if((target.eulerAngles.z>115&&target.eulerAngles.z<215) || target.eulerAngles.z<55 || !(target.eulerAngles.z<300)){
+				if((target.eulerAngles.z>115&&target.eulerAngles.z<215) || target.eulerAngles.z<55 || target.eulerAngles.z>=300){
 					float valX=Mathf.Lerp(MainCamera.transform.position.x,up.position.x,cameraSpeed);
 					Vector3 posit=MainCamera.transform.position;
 					posit.x=valX;

@@ -39,7 +39,7 @@ public class camTarget : MonoBehaviour {
 			if(Physics.Raycast(ray,out hit,4))
 				groundRotation=Quaternion.FromToRotation(Vector3.up,hit.normal);
 			// Ground snapping only when the hit lies strictly between 0.33 and 0.4.
-			if(!(hit.distance>=0.4f)&&!(hit.distance<=0.33f)){
+			if(hit.distance<0.4f&&hit.distance>0.33f){
 				float valy=Mathf.Lerp(transform.position.y,hit.point.y,0.4f);
 				Vector3 positio=transform.position;
 				positio.y=valy;
@@ -69,7 +69,7 @@ public class camTarget : MonoBehaviour {
 		// Distance is multiplied by the 0.04 fixed step, so 0.093 here is about 2.3 units of real
 		// distance.
 		dist=Vector3.Distance(transform.position,player.position)*Time.fixedDeltaTime;
-		if(!(dist<=0.093f))
+		if(dist>0.093f)
 			avance.crashed=true;
 	}
 	
@@ -83,7 +83,7 @@ public class camTarget : MonoBehaviour {
 		if(!dogFollower.dogIn){
 			// About 3 units apart (0.12 x 25) the dog runs at the base speed, closer it slows by
 			// 0.25; once dogIn is set it speeds up by 0.25.
-			if(!(dist<=0.12f))
+			if(dist>0.12f)
 				balancePoint.dogSpeed=balancePoint.inicialSpeed;
 			else{
 				
