@@ -15,9 +15,6 @@ public class MenuObj : MonoBehaviour
 	
 	private bool once;
 	
-	private int musicVar;
-	private int soundsVar;
-	
 	public float timeInfo = 2.5f;
 	
 	private GameObject HowToObj;
@@ -80,9 +77,7 @@ public class MenuObj : MonoBehaviour
 		once = true;
 		// Each tap turns music off if it is on and on if it is off.
 		if (music) music = false;
-		else 
-			{musicVar = 0; music=true;}
-		musicVar++;
+		else music = true;
 		yield return new WaitForSeconds(0.3f);
 		once = false;
 	}
@@ -90,9 +85,7 @@ public class MenuObj : MonoBehaviour
 	public virtual IEnumerator  Sounds (){
 		once = true;
 		if (sounds) sounds = false;
-		else 
-			{soundsVar = 0; sounds=true;}
-		soundsVar++;
+		else sounds = true;
 		yield return new WaitForSeconds(0.3f);
 		once = false;
 	}
